@@ -336,9 +336,9 @@ namespace NetworkPortForwarding
         /// <returns></returns>
         public static float ToFloat(object value)
         {
-            string vv = ReMoveBlank(value.ToString());//去除数据里面的空格
             if (value != null)
             {
+                string vv = ReMoveBlank(value.ToString());//去除数据里面的空格
                 float result;
                 if (float.TryParse(vv, out result))
                     return result;
