@@ -69,7 +69,7 @@ namespace NetworkPortForwarding
         public static string ErrorLogPath = GetFileAbsolutePath("ErrorLog", "Log");
         public static string NetLogPath = GetFileAbsolutePath("NetLog", "Log");
         public static string DebugLogPath = GetFileAbsolutePath("DebugLog", "Log");
-        public static string AppLogPath = GetFileAbsolutePath(string.IsNullOrEmpty(AppFileLogPath) ? "AppFileLog" : AppFileLogPath, "Log");
+        public static string AppLogPath => GetFileAbsolutePath(string.IsNullOrEmpty(AppFileLogPath) ? "AppFileLog" : AppFileLogPath, "Log");
 
         private const int LogFileSize = 2097152;
         private const int KeepLogDays = 60;
@@ -132,7 +132,7 @@ namespace NetworkPortForwarding
                 else if (fileType.Equals("AppLog"))
                     logPath = AppLogPath;
 
-                var filename = $@"{logPath}\{DateTime.Now:yyyyMMdd}.log";
+                var filename = Path.Combine(logPath, $"{DateTime.Now:yyyyMMdd}.log");
                 if (!File.Exists(logPath))
                 {
                     Directory.CreateDirectory(logPath);
@@ -143,7 +143,7 @@ namespace NetworkPortForwarding
                     var currentFile = new FileInfo(filename);
                     if (currentFile.Length >= LogFileSize)
                     {
-                        currentFile.CopyTo($@"{logPath}\{DateTime.Now:yyyyMMdd(HHmmss)}.log");
+                        currentFile.CopyTo(Path.Combine(logPath, $"{DateTime.Now:yyyyMMdd(HHmmss)}.log"));
                         currentFile.Delete();
                     }
                 }
