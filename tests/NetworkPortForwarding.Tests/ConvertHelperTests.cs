@@ -152,6 +152,7 @@ namespace NetworkPortForwarding.Tests
             Assert.Equal("0A FF", ConvertHelper.BytesToHex(new byte[] { 0x0A, 0xFF }));
             Assert.Equal("d6d0cec4", ConvertHelper.StrToHex("中文", "gb2312", false));
             Assert.Equal("61,62,63,20", ConvertHelper.StrToHex("abc", "gb2312", true));
+            Assert.Equal("0d0a", ConvertHelper.StrToHex("\r\n", "gb2312", false));
             Assert.Equal("中文", ConvertHelper.HexToStr("d6,d0 ce c4", "gb2312"));
             var error = Assert.Throws<ArgumentException>(() => ConvertHelper.HexToStr("zz", "gb2312"));
             Assert.Equal("hex", error.ParamName);
@@ -159,6 +160,7 @@ namespace NetworkPortForwarding.Tests
             Assert.Equal(new byte[] { 0xAB, 0x01 }, ConvertHelper.ConvertHex2Bit("AB01"));
             Assert.Equal("FF", ConvertHelper.IntToHex(255, 16));
             Assert.Equal(0xFFEEE9, ConvertHelper.HexToInt("FFEEE9", 16));
+            Assert.Equal(0xFFEEE9, ConvertHelper.HexToInt("ffeee9", 16));
             Assert.Equal(0xF0, ConvertHelper.BytesToHex('f', '0'));
         }
 

@@ -111,6 +111,12 @@ namespace NetworkPortForwarding.Tests
                 LogHelper.AppFileLogPath = "Api";
                 LogHelper.WriteAppLog("api L5");
                 WaitFor(Path.Combine(LogRoot, "Api", Today), "api L5");
+                // 日志目录被同名文件占住时写不进去，之后的日志仍要写
+                File.WriteAllText(Path.Combine(LogRoot, "NotAFolder"), "");
+                LogHelper.AppFileLogPath = "NotAFolder";
+                LogHelper.WriteAppLog("lost L5");
+                LogHelper.WriteLog("after L5");
+                WaitFor(Path.Combine(LogHelper.LogPath, Today), "after L5");
             }
             finally
             {

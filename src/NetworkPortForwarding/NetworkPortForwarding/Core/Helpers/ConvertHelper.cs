@@ -872,7 +872,7 @@ namespace NetworkPortForwarding
             string str = "";
             for (int i = 0; i < bytes.Length; i++)
             {
-                str += string.Format("{0:X}", bytes[i]);
+                str += string.Format("{0:X2}", bytes[i]);
                 if (fenge == true && (i != bytes.Length - 1))
                 {
                     str += ",";
@@ -984,7 +984,7 @@ namespace NetworkPortForwarding
             int result = 0;
             for (int i = 0; i < hexValue.Length; i++)
             {
-                int ch = Convert.ToInt32(hexValue[i]);
+                int ch = Convert.ToInt32(char.ToUpperInvariant(hexValue[i]));
                 if (ch >= 'A')
                 {
                     result += Convert.ToInt32((ch - 55) * Math.Pow(Convert.ToDouble(mod), Convert.ToDouble(hexValue.Length - i - 1)));

@@ -101,7 +101,14 @@ namespace NetworkPortForwarding
                     Tuple<string, string> result;
                     while (QueueLog.TryDequeue(out result))
                     {
-                        WriteLogFile(result.Item1, result.Item2);
+                        try
+                        {
+                            WriteLogFile(result.Item1, result.Item2);
+                        }
+                        catch (Exception ex)
+                        {
+                            Console.WriteLine(ex.Message);
+                        }
                     }
 
                     Thread.Sleep(100);
