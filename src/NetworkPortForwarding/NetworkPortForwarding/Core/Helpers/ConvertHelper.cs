@@ -27,7 +27,7 @@ namespace NetworkPortForwarding
                 foreach (char c in str) //逐一验证每个字母
                 {
                     byte[] array = Encoding.ASCII.GetBytes(c.ToString());
-                    int ascii = (int)array[0]; //将单个的字母转换到 ASCII 代码
+                    int ascii = array[0]; //将单个的字母转换到 ASCII 代码
                     switch (ascii)
                     {
                         case (32): //空格
@@ -53,11 +53,10 @@ namespace NetworkPortForwarding
         /// <returns></returns>
         public static string DeleteChar(string str, char desStr)
         {
-            string valueStr = str;
             string results = "";
-            foreach (char c in valueStr) //逐一验证每个字母
+            foreach (char c in str) //逐一验证每个字母
             {
-                if (c != Convert.ToChar(desStr))
+                if (c != desStr)
                 {
                     results += c.ToString();//其他字母添加入字符串
                 }
@@ -141,7 +140,7 @@ namespace NetworkPortForwarding
         /// <returns></returns>
         public static int ToInt(int value)
         {
-            return Convert.ToInt32(value);
+            return value;
         }
         #endregion
 
@@ -183,9 +182,7 @@ namespace NetworkPortForwarding
         {
             byte[] src = new byte[len];
             Buffer.BlockCopy(bytes, index, src, 0, len);
-            string ret = BytesToString(src, Encoding.ASCII);
-            int res = ToInt(ret);
-            return res;
+            return ToInt(BytesToString(src, Encoding.ASCII));
         }
         #endregion
 
@@ -200,9 +197,7 @@ namespace NetworkPortForwarding
         {
             byte[] src = new byte[len];
             Buffer.BlockCopy(bytes, index, src, 0, len);
-            string ret = BytesToString(src, encoding);
-            int res = ToInt(ret);
-            return res;
+            return ToInt(BytesToString(src, encoding));
         }
         #endregion
 
@@ -363,8 +358,7 @@ namespace NetworkPortForwarding
         /// <param name="len">转换长度</param>
         public static float ToFloat(byte[] bytes, int index, int len)
         {
-            float res = ToFloat(bytes, index, len, Encoding.ASCII);
-            return res;
+            return ToFloat(bytes, index, len, Encoding.ASCII);
         }
 
 
@@ -378,9 +372,7 @@ namespace NetworkPortForwarding
         {
             byte[] src = new byte[len];
             Buffer.BlockCopy(bytes, index, src, 0, len);
-            string ret = BytesToString(src, encoding);
-            float res = ToFloat(ret);
-            return res;
+            return ToFloat(BytesToString(src, encoding));
         }
         #endregion
 
@@ -430,7 +422,7 @@ namespace NetworkPortForwarding
                 {
                     throw new Exception();
                 }
-                return Convert.ToDateTime(_o);
+                return _o;
             }
         }
         #endregion
@@ -445,9 +437,7 @@ namespace NetworkPortForwarding
         {
             DateTime time1 = new DateTime(1970, 1, 1, 0, 0, 0);
             var result = dateTime - time1;
-            long spanTime = ((result.Ticks) / 10000000) - 28800;
-
-            return spanTime;
+            return result.Ticks / TimeSpan.TicksPerSecond - 28800;
         }
         #endregion
 
@@ -459,11 +449,8 @@ namespace NetworkPortForwarding
         /// <returns>日期</returns>
         public static DateTime Time_tToDateTime(long dateTime)
         {
-            double times = dateTime;
-            double spanTime = Convert.ToDouble(times);
             DateTime time1 = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified);
-            var result = time1.AddSeconds(spanTime);
-            return result;
+            return time1.AddSeconds(dateTime);
         }
         #endregion
 
@@ -493,7 +480,7 @@ namespace NetworkPortForwarding
                 {
                     throw new Exception();
                 }
-                return Convert.ToBoolean(_o);
+                return _o;
             }
         }
         #endregion
@@ -531,7 +518,7 @@ namespace NetworkPortForwarding
                 {
                     throw new Exception();
                 }
-                return Convert.ToBoolean(_o);
+                return _o;
             }
         }
         #endregion
@@ -835,13 +822,12 @@ namespace NetworkPortForwarding
         /// <returns></returns>   
         public static object RawDeserialize(byte[] rawdatas, Type strcutType)
         {
-            Type anytype = strcutType;
-            Int32 rawsize = Marshal.SizeOf(anytype);
+            Int32 rawsize = Marshal.SizeOf(strcutType);
             if (rawsize > rawdatas.Length)
                 return null;
             IntPtr buffer = Marshal.AllocHGlobal(rawsize);
             Marshal.Copy(rawdatas, 0, buffer, rawsize);
-            object retobj = Marshal.PtrToStructure(buffer, anytype);
+            object retobj = Marshal.PtrToStructure(buffer, strcutType);
             Marshal.FreeHGlobal(buffer);
             return retobj;
         }
@@ -922,8 +908,7 @@ namespace NetworkPortForwarding
         public static string ConvertBit2Hex(byte[] bytes)
         {
             //bytes 为原始数据
-            string hex = BitConverter.ToString(bytes, 0).Replace("-", string.Empty);
-            return hex;
+            return BitConverter.ToString(bytes, 0).Replace("-", string.Empty);
         }
 
         //16进制转化为二进制
@@ -935,8 +920,6 @@ namespace NetworkPortForwarding
                 int x = Convert.ToInt32(hex.Substring(i * 2, 2), 16);
                 b[i] = (byte)x;
             }
-            //将字节数组转化为16进制字符串
-            String rr = ConvertBit2Hex(b);
             return b;
         }
 
@@ -984,14 +967,14 @@ namespace NetworkPortForwarding
             int result = 0;
             for (int i = 0; i < hexValue.Length; i++)
             {
-                int ch = Convert.ToInt32(char.ToUpperInvariant(hexValue[i]));
+                int ch = char.ToUpperInvariant(hexValue[i]);
                 if (ch >= 'A')
                 {
-                    result += Convert.ToInt32((ch - 55) * Math.Pow(Convert.ToDouble(mod), Convert.ToDouble(hexValue.Length - i - 1)));
+                    result += Convert.ToInt32((ch - 55) * Math.Pow(mod, hexValue.Length - i - 1));
                 }
                 else
                 {
-                    result += Convert.ToInt32((ch - 48) * Math.Pow(Convert.ToDouble(mod), Convert.ToDouble(hexValue.Length - i - 1)));
+                    result += Convert.ToInt32((ch - 48) * Math.Pow(mod, hexValue.Length - i - 1));
                 }
             }
             return result;
