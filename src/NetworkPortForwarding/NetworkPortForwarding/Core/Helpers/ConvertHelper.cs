@@ -80,17 +80,17 @@ namespace NetworkPortForwarding
                 return 0;
             else
             {
-                decimal _o;
+                decimal result;
                 try
                 {
-                    decimal.TryParse(value, out _o);
+                    decimal.TryParse(value, out result);
                 }
                 catch
                 {
                     throw new Exception();
                 }
 
-                return Convert.ToInt32(_o);
+                return Convert.ToInt32(result);
             }
         }
 
@@ -156,17 +156,17 @@ namespace NetworkPortForwarding
                 return 0;
             else
             {
-                decimal _o;
+                decimal result;
                 try
                 {
-                    decimal.TryParse(value.ToString(), out _o);
+                    decimal.TryParse(value.ToString(), out result);
                 }
                 catch
                 {
                     throw new Exception();
                 }
 
-                return Convert.ToInt32(_o);
+                return Convert.ToInt32(result);
             }
         }
         #endregion
@@ -226,17 +226,17 @@ namespace NetworkPortForwarding
                 return 0;
             else
             {
-                decimal _o;
+                decimal result;
                 try
                 {
-                    decimal.TryParse(value.Value.ToString(), out _o);
+                    decimal.TryParse(value.Value.ToString(), out result);
                 }
                 catch
                 {
                     throw new Exception();
                 }
 
-                return Convert.ToInt32(_o);
+                return Convert.ToInt32(result);
             }
         }
         #endregion
@@ -253,17 +253,17 @@ namespace NetworkPortForwarding
                 return 0;
             else
             {
-                decimal _o;
+                decimal result;
                 try
                 {
-                    decimal.TryParse(value.Value.ToString(), out _o);
+                    decimal.TryParse(value.Value.ToString(), out result);
                 }
                 catch
                 {
                     throw new Exception();
                 }
 
-                return Convert.ToInt32(_o);
+                return Convert.ToInt32(result);
             }
         }
         #endregion
@@ -280,12 +280,12 @@ namespace NetworkPortForwarding
                 return 0;
             else
             {
-                int _o = 0;
+                int result = 0;
                 try
                 {
                     if (value.Value)
                     {
-                        _o = 1;
+                        result = 1;
                     }
 
                 }
@@ -294,7 +294,7 @@ namespace NetworkPortForwarding
                     throw new Exception();
                 }
 
-                return _o;
+                return result;
             }
         }
         #endregion
@@ -309,9 +309,9 @@ namespace NetworkPortForwarding
         {
             if (value != null)
             {
-                string vv = ReMoveBlank(value);//去除数据里面的空格
+                string text = ReMoveBlank(value);//去除数据里面的空格
                 float result;
-                if (float.TryParse(vv, out result))
+                if (float.TryParse(text, out result))
                     return result;
                 else
                     return 0;
@@ -333,9 +333,9 @@ namespace NetworkPortForwarding
         {
             if (value != null)
             {
-                string vv = ReMoveBlank(value.ToString());//去除数据里面的空格
+                string text = ReMoveBlank(value.ToString());//去除数据里面的空格
                 float result;
-                if (float.TryParse(vv, out result))
+                if (float.TryParse(text, out result))
                     return result;
                 else
                     return 0;
@@ -413,16 +413,16 @@ namespace NetworkPortForwarding
                 return DateTime.Parse("1899-12-30");
             else
             {
-                DateTime _o;
+                DateTime result;
                 try
                 {
-                    DateTime.TryParse(value, out _o);
+                    DateTime.TryParse(value, out result);
                 }
                 catch
                 {
                     throw new Exception();
                 }
-                return _o;
+                return result;
             }
         }
         #endregion
@@ -435,8 +435,8 @@ namespace NetworkPortForwarding
         /// <returns>time_t</returns>
         public static long DateTimeToTime_t(DateTime dateTime)
         {
-            DateTime time1 = new DateTime(1970, 1, 1, 0, 0, 0);
-            var result = dateTime - time1;
+            DateTime epoch = new DateTime(1970, 1, 1, 0, 0, 0);
+            var result = dateTime - epoch;
             return result.Ticks / TimeSpan.TicksPerSecond - 28800;
         }
         #endregion
@@ -449,8 +449,8 @@ namespace NetworkPortForwarding
         /// <returns>日期</returns>
         public static DateTime Time_tToDateTime(long dateTime)
         {
-            DateTime time1 = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified);
-            return time1.AddSeconds(dateTime);
+            DateTime epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified);
+            return epoch.AddSeconds(dateTime);
         }
         #endregion
 
@@ -471,16 +471,16 @@ namespace NetworkPortForwarding
                 return false;
             else
             {
-                bool _o;
+                bool result;
                 try
                 {
-                    bool.TryParse(value, out _o);
+                    bool.TryParse(value, out result);
                 }
                 catch
                 {
                     throw new Exception();
                 }
-                return _o;
+                return result;
             }
         }
         #endregion
@@ -509,16 +509,16 @@ namespace NetworkPortForwarding
                 return false;
             else
             {
-                bool _o;
+                bool result;
                 try
                 {
-                    bool.TryParse(value.Value.ToString(), out _o);
+                    bool.TryParse(value.Value.ToString(), out result);
                 }
                 catch
                 {
                     throw new Exception();
                 }
-                return _o;
+                return result;
             }
         }
         #endregion
@@ -853,8 +853,8 @@ namespace NetworkPortForwarding
             {
                 s += " ";//空格
             }
-            System.Text.Encoding chs = System.Text.Encoding.GetEncoding(encode);
-            byte[] bytes = chs.GetBytes(s);
+            System.Text.Encoding encoding = System.Text.Encoding.GetEncoding(encode);
+            byte[] bytes = encoding.GetBytes(s);
             string str = "";
             for (int i = 0; i < bytes.Length; i++)
             {
@@ -896,8 +896,8 @@ namespace NetworkPortForwarding
                     throw new ArgumentException("hex is not a valid hex number!", "hex");
                 }
             }
-            System.Text.Encoding chs = System.Text.Encoding.GetEncoding(encode);
-            return chs.GetString(bytes);
+            System.Text.Encoding encoding = System.Text.Encoding.GetEncoding(encode);
+            return encoding.GetString(bytes);
         }
         #endregion
 
@@ -1107,9 +1107,9 @@ namespace NetworkPortForwarding
         /// <returns>数组</returns>  
         public static char[] StrToChars(string inStr, int inLen)
         {
-            char[] outbit = new char[inLen];
-            inStr.ToCharArray().CopyTo(outbit, 0);
-            return outbit;
+            char[] outChars = new char[inLen];
+            inStr.ToCharArray().CopyTo(outChars, 0);
+            return outChars;
         }
 
         /// <summary>
@@ -1119,11 +1119,11 @@ namespace NetworkPortForwarding
         /// <returns></returns>
         public static string CharsToStr(char[] inStr)
         {
-            string i = new string(inStr);
-            int x = i.IndexOf('\0', 0);
-            if (x == -1)
-                x = 16;
-            return (i.Substring(0, x));
+            string str = new string(inStr);
+            int length = str.IndexOf('\0', 0);
+            if (length == -1)
+                length = 16;
+            return (str.Substring(0, length));
         }
         #endregion
 
@@ -1173,116 +1173,116 @@ namespace NetworkPortForwarding
         /// <returns></returns>
         public static string CmycurD(decimal num)
         {
-            string str1 = "零壹贰叁肆伍陆柒捌玖"; //0-9所对应的汉字 
-            string str2 = "万仟佰拾亿仟佰拾万仟佰拾元角分"; //数字位所对应的汉字 
-            string str3; //从原num值中取出的值 
-            string str4; //数字的字符串形式 
-            string str5 = ""; //人民币大写金额形式 
+            string digitWords = "零壹贰叁肆伍陆柒捌玖"; //0-9所对应的汉字 
+            string unitWords = "万仟佰拾亿仟佰拾万仟佰拾元角分"; //数字位所对应的汉字 
+            string digitText; //从原num值中取出的值 
+            string numText; //数字的字符串形式 
+            string result = ""; //人民币大写金额形式 
             int i; //循环变量 
-            int j; //num的值乘以100的字符串长度 
-            string ch1; //数字的汉语读法 
-            string ch2 = ""; //数字位的汉字读法 
+            int length; //num的值乘以100的字符串长度 
+            string digitWord; //数字的汉语读法 
+            string unitWord = ""; //数字位的汉字读法 
             int nzero = 0; //用来计算连续的零值是几个 
-            int temp; //从原num值中取出的值 
+            int digit; //从原num值中取出的值 
 
             num = Math.Round(Math.Abs(num), 2, MidpointRounding.AwayFromZero); //将num取绝对值并四舍五入取2位小数 
-            str4 = ((long)(num * 100)).ToString(); //将num乘100并转换成字符串形式 
-            j = str4.Length; //找出最高位 
-            if (j > 15)
+            numText = ((long)(num * 100)).ToString(); //将num乘100并转换成字符串形式 
+            length = numText.Length; //找出最高位 
+            if (length > 15)
             {
                 return "溢出";
             }
-            str2 = str2.Substring(15 - j); //取出对应位数的str2的值。如：200.55,j为5所以str2=佰拾元角分 
+            unitWords = unitWords.Substring(15 - length); //取出对应位数的unitWords的值。如：200.55,length为5所以unitWords=佰拾元角分 
 
             //循环取出每一位需要转换的值 
-            for (i = 0; i < j; i++)
+            for (i = 0; i < length; i++)
             {
-                str3 = str4.Substring(i, 1); //取出需转换的某一位的值 
-                temp = Convert.ToInt32(str3); //转换为数字 
-                if (i != j - 3 && i != j - 7 && i != j - 11 && i != j - 15)
+                digitText = numText.Substring(i, 1); //取出需转换的某一位的值 
+                digit = Convert.ToInt32(digitText); //转换为数字 
+                if (i != length - 3 && i != length - 7 && i != length - 11 && i != length - 15)
                 {
                     //当所取位数不为元、万、亿、万亿上的数字时
-                    if (str3 == "0")
+                    if (digitText == "0")
                     {
-                        ch1 = "";
-                        ch2 = "";
+                        digitWord = "";
+                        unitWord = "";
                         nzero = nzero + 1;
                     }
                     else
                     {
-                        if (str3 != "0" && nzero != 0)
+                        if (digitText != "0" && nzero != 0)
                         {
-                            ch1 = "零" + str1.Substring(temp * 1, 1);
-                            ch2 = str2.Substring(i, 1);
+                            digitWord = "零" + digitWords.Substring(digit, 1);
+                            unitWord = unitWords.Substring(i, 1);
                             nzero = 0;
                         }
                         else
                         {
-                            ch1 = str1.Substring(temp * 1, 1);
-                            ch2 = str2.Substring(i, 1);
+                            digitWord = digitWords.Substring(digit, 1);
+                            unitWord = unitWords.Substring(i, 1);
                             nzero = 0;
                         }
                     }
                 }
                 else //该位是万亿，亿，万，元位等关键位 
                 {
-                    if (str3 != "0" && nzero != 0)
+                    if (digitText != "0" && nzero != 0)
                     {
-                        ch1 = "零" + str1.Substring(temp * 1, 1);
-                        ch2 = str2.Substring(i, 1);
+                        digitWord = "零" + digitWords.Substring(digit, 1);
+                        unitWord = unitWords.Substring(i, 1);
                         nzero = 0;
                     }
                     else
                     {
-                        if (str3 != "0" && nzero == 0)
+                        if (digitText != "0" && nzero == 0)
                         {
-                            ch1 = str1.Substring(temp * 1, 1);
-                            ch2 = str2.Substring(i, 1);
+                            digitWord = digitWords.Substring(digit, 1);
+                            unitWord = unitWords.Substring(i, 1);
                             nzero = 0;
                         }
                         else
                         {
-                            if (str3 == "0" && nzero >= 3)
+                            if (digitText == "0" && nzero >= 3)
                             {
-                                ch1 = "";
-                                ch2 = "";
+                                digitWord = "";
+                                unitWord = "";
                                 nzero = nzero + 1;
                             }
                             else
                             {
-                                if (j >= 11)
+                                if (length >= 11)
                                 {
-                                    ch1 = "";
+                                    digitWord = "";
                                     nzero = nzero + 1;
                                 }
                                 else
                                 {
-                                    ch1 = "";
-                                    ch2 = str2.Substring(i, 1);
+                                    digitWord = "";
+                                    unitWord = unitWords.Substring(i, 1);
                                     nzero = nzero + 1;
                                 }
                             }
                         }
                     }
                 }
-                if (i == j - 11 || i == j - 3)
+                if (i == length - 11 || i == length - 3)
                 {
                     //如果该位是亿位或元位，则必须写上 
-                    ch2 = str2.Substring(i, 1);
+                    unitWord = unitWords.Substring(i, 1);
                 }
-                str5 = str5 + ch1 + ch2;
+                result = result + digitWord + unitWord;
 
-                if (i == j - 1 && str3 == "0")
+                if (i == length - 1 && digitText == "0")
                 {
                     //最后一位（分）为0时，加上“整” 
-                    str5 = str5 + '整';
+                    result = result + '整';
                 }
             }
             if (num == 0)
             {
-                str5 = "零元整";
+                result = "零元整";
             }
-            return str5;
+            return result;
         }
         /// <summary>
         /// CmycurD
