@@ -22,7 +22,7 @@ namespace NetworkPortForwarding.Tests
         }
 
         [Fact]
-        public void C1_StripsBlanksAndAGivenChar()
+        public void StripsBlanksAndAGivenChar()
         {
             Assert.Equal("ab", ConvertHelper.ReMoveBlank(" a b "));
             Assert.Equal("", ConvertHelper.ReMoveBlank(null));
@@ -30,7 +30,7 @@ namespace NetworkPortForwarding.Tests
         }
 
         [Fact]
-        public void C2_ToIntOverloads()
+        public void ToIntOverloads()
         {
             Assert.Equal(12, ConvertHelper.ToInt(" 1 2 "));
             Assert.Equal(3, ConvertHelper.ToInt("2.6"));
@@ -47,7 +47,7 @@ namespace NetworkPortForwarding.Tests
         }
 
         [Fact]
-        public void C3_ToFloatOverloads()
+        public void ToFloatOverloads()
         {
             Assert.Equal(2.5f, ConvertHelper.ToFloat(" 2.5 "));
             Assert.Equal(0f, ConvertHelper.ToFloat("abc"));
@@ -57,14 +57,14 @@ namespace NetworkPortForwarding.Tests
         }
 
         [Fact]
-        public void C3_ToFloatObjectGivesZeroForNull()
+        public void ToFloatObjectGivesZeroForNull()
         {
             Assert.Equal(0f, ConvertHelper.ToFloat((object)null));
             Assert.Equal(1.5f, ConvertHelper.ToFloat((object)" 1.5 "));
         }
 
         [Fact]
-        public void C4_Dates()
+        public void DatesFromTextAndTimeT()
         {
             Assert.Equal(new DateTime(1899, 12, 30), ConvertHelper.ToDateTime(""));
             Assert.Equal(new DateTime(2026, 12, 10, 8, 30, 0), ConvertHelper.ToDateTime("2026-12-10 08:30:00"));
@@ -74,7 +74,7 @@ namespace NetworkPortForwarding.Tests
         }
 
         [Fact]
-        public void C5_ToBoolOverloads()
+        public void ToBoolOverloads()
         {
             Assert.True(ConvertHelper.ToBool("1"));
             Assert.False(ConvertHelper.ToBool("0"));
@@ -86,7 +86,7 @@ namespace NetworkPortForwarding.Tests
         }
 
         [Fact]
-        public void C6_ObjectRoundTripsThroughBytes()
+        public void ObjectRoundTripsThroughBytes()
         {
             var list = new List<string> { "a", "中文" };
             var back = (List<string>)ConvertHelper.BytesToObject(ConvertHelper.ObjectToBytes(list));
@@ -94,7 +94,7 @@ namespace NetworkPortForwarding.Tests
         }
 
         [Fact]
-        public void C7_StructRoundTripsThroughBytesAndShortArrayGivesNull()
+        public void StructRoundTripsThroughBytesAndShortArrayGivesNull()
         {
             var record = new Record { Kind = 1, Value = 0x01020304 };
             var expected = new byte[] { 0x01, 0x04, 0x03, 0x02, 0x01 };
@@ -107,7 +107,7 @@ namespace NetworkPortForwarding.Tests
         }
 
         [Fact]
-        public void C8_NumbersAndBytesInBothByteOrders()
+        public void NumbersAndBytesInBothByteOrders()
         {
             var little = new byte[] { 0x04, 0x03, 0x02, 0x01 };
             var big = new byte[] { 0x01, 0x02, 0x03, 0x04 };
@@ -131,7 +131,7 @@ namespace NetworkPortForwarding.Tests
         }
 
         [Fact]
-        public void C9_FileRoundTripsThroughBytes()
+        public void FileRoundTripsThroughBytes()
         {
             var path = Path.GetTempFileName();
             try
@@ -147,7 +147,7 @@ namespace NetworkPortForwarding.Tests
         }
 
         [Fact]
-        public void C10_HexText()
+        public void HexText()
         {
             Assert.Equal("0A FF", ConvertHelper.BytesToHex(new byte[] { 0x0A, 0xFF }));
             Assert.Equal("d6d0cec4", ConvertHelper.StrToHex("中文", "gb2312", false));
@@ -165,7 +165,7 @@ namespace NetworkPortForwarding.Tests
         }
 
         [Fact]
-        public void C11_NumberText()
+        public void NumberText()
         {
             Assert.Equal("007", ConvertHelper.RepairZero("7", 3));
             Assert.Equal("00000101", ConvertHelper.ConvertBase("5", 10, 2));
@@ -174,7 +174,7 @@ namespace NetworkPortForwarding.Tests
         }
 
         [Fact]
-        public void C12_StringsBytesAndCharArrays()
+        public void StringsBytesAndCharArrays()
         {
             var bytes = ConvertHelper.StringToBytes("中", Gb2312);
             Assert.Equal(new byte[] { 0xD6, 0xD0 }, bytes);
@@ -185,7 +185,7 @@ namespace NetworkPortForwarding.Tests
         }
 
         [Fact]
-        public void C13_Base64AndTextThatIsNotBase64()
+        public void Base64AndTextThatIsNotBase64()
         {
             Assert.Equal("YWJj", ConvertHelper.Base64Encode("abc"));
             Assert.Equal("abc", ConvertHelper.Base64Decode("YWJj"));
@@ -193,7 +193,7 @@ namespace NetworkPortForwarding.Tests
         }
 
         [Fact]
-        public void C14_AmountInChineseCapitals()
+        public void AmountInChineseCapitals()
         {
             Assert.Equal("壹万零壹拾元零伍分", ConvertHelper.CmycurD(10010.05m));
             Assert.Equal("零元整", ConvertHelper.CmycurD(0m));
@@ -202,7 +202,7 @@ namespace NetworkPortForwarding.Tests
         }
 
         [Fact]
-        public void C15_UnmanagedMemoryRoundTrips()
+        public void UnmanagedMemoryRoundTrips()
         {
             var bytes = new byte[] { 1, 2, 3 };
             var pointer = ConvertHelper.BytesToIntptr(bytes);

@@ -40,38 +40,38 @@ namespace NetworkPortForwarding.Tests
         }
 
         [Fact]
-        public void L1_WritesEachKindIntoItsFolder()
+        public void WritesEachKindIntoItsFolder()
         {
-            LogHelper.WriteLog("日志 L1");
-            LogHelper.WriteErrorLog("error L1");
-            LogHelper.WriteNetLog("net L1");
-            LogHelper.WriteDebugLog("debug L1");
-            LogHelper.WriteAppLog("app L1");
-            WaitFor(Path.Combine(LogRoot, "Log", Today), "日志 L1");
-            WaitFor(Path.Combine(LogRoot, "ErrorLog", Today), "error L1");
-            WaitFor(Path.Combine(LogRoot, "NetLog", Today), "net L1");
-            WaitFor(Path.Combine(LogRoot, "DebugLog", Today), "debug L1");
-            WaitFor(Path.Combine(LogRoot, "AppFileLog", Today), "app L1");
+            LogHelper.WriteLog("日志 kinds");
+            LogHelper.WriteErrorLog("error kinds");
+            LogHelper.WriteNetLog("net kinds");
+            LogHelper.WriteDebugLog("debug kinds");
+            LogHelper.WriteAppLog("app kinds");
+            WaitFor(Path.Combine(LogRoot, "Log", Today), "日志 kinds");
+            WaitFor(Path.Combine(LogRoot, "ErrorLog", Today), "error kinds");
+            WaitFor(Path.Combine(LogRoot, "NetLog", Today), "net kinds");
+            WaitFor(Path.Combine(LogRoot, "DebugLog", Today), "debug kinds");
+            WaitFor(Path.Combine(LogRoot, "AppFileLog", Today), "app kinds");
         }
 
         [Fact]
-        public void L2_WritesACaughtException()
+        public void WritesACaughtException()
         {
             try
             {
-                throw new InvalidOperationException("boom L2");
+                throw new InvalidOperationException("boom exception");
             }
             catch (Exception ex)
             {
                 LogHelper.WriteErrorLog(ex);
             }
-            var content = WaitFor(Path.Combine(LogHelper.ErrorLogPath, Today), "boom L2");
-            Assert.Contains(nameof(L2_WritesACaughtException), content);
+            var content = WaitFor(Path.Combine(LogHelper.ErrorLogPath, Today), "boom exception");
+            Assert.Contains(nameof(WritesACaughtException), content);
             Assert.Contains("NetworkPortForwarding.Tests", content);
         }
 
         [Fact]
-        public void L3_KeepsAFullDaysFileAndStartsANewOne()
+        public void KeepsAFullDaysFileAndStartsANewOne()
         {
             var folder = LogHelper.NetLogPath;
             Directory.CreateDirectory(folder);
@@ -79,8 +79,8 @@ namespace NetworkPortForwarding.Tests
                 File.Delete(file);
             var today = Path.Combine(folder, Today);
             File.WriteAllText(today, new string('x', 2097152));
-            LogHelper.WriteNetLog("after L3");
-            var content = WaitFor(today, "after L3");
+            LogHelper.WriteNetLog("after full file");
+            var content = WaitFor(today, "after full file");
             Assert.DoesNotContain("xxx", content);
             var kept = Directory.GetFiles(folder).Single(f => f != today);
             Assert.Matches(@"^\d{8}\(\d{6}\)\.log$", Path.GetFileName(kept));
@@ -88,11 +88,11 @@ namespace NetworkPortForwarding.Tests
         }
 
         [Fact]
-        public void L4_ClearLogDeletesOldLogsAndKeepsSystemLog()
+        public void ClearLogDeletesOldLogsAndKeepsSystemLog()
         {
-            LogHelper.WriteLog("today L4");
+            LogHelper.WriteLog("today clear");
             var today = Path.Combine(LogHelper.LogPath, Today);
-            WaitFor(today, "today L4");
+            WaitFor(today, "today clear");
             var old = Path.Combine(LogHelper.LogPath, "20000101.log");
             var system = Path.Combine(LogHelper.LogPath, "system.log");
             File.WriteAllText(old, "old");
@@ -104,19 +104,19 @@ namespace NetworkPortForwarding.Tests
         }
 
         [Fact]
-        public void L5_AppFileLogPathNamesTheAppLogFolder()
+        public void AppFileLogPathNamesTheAppLogFolder()
         {
             try
             {
                 LogHelper.AppFileLogPath = "Api";
-                LogHelper.WriteAppLog("api L5");
-                WaitFor(Path.Combine(LogRoot, "Api", Today), "api L5");
+                LogHelper.WriteAppLog("api app folder");
+                WaitFor(Path.Combine(LogRoot, "Api", Today), "api app folder");
                 // 日志目录被同名文件占住时写不进去，之后的日志仍要写
                 File.WriteAllText(Path.Combine(LogRoot, "NotAFolder"), "");
                 LogHelper.AppFileLogPath = "NotAFolder";
-                LogHelper.WriteAppLog("lost L5");
-                LogHelper.WriteLog("after L5");
-                WaitFor(Path.Combine(LogHelper.LogPath, Today), "after L5");
+                LogHelper.WriteAppLog("lost app folder");
+                LogHelper.WriteLog("after app folder");
+                WaitFor(Path.Combine(LogHelper.LogPath, Today), "after app folder");
             }
             finally
             {
