@@ -990,7 +990,7 @@ namespace NetworkPortForwarding
 
         #region 两16进制的字符串格式的数字转10进制
         /// <summary>
-        /// 2个char型的16进制数转69转成int型的10进制数
+        /// 2个char型的16进制数转成int型的10进制数
         /// </summary>
         /// <param name="hbyte"></param>
         /// <param name="lbyte"></param>

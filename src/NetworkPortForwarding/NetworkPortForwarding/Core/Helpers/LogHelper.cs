@@ -15,7 +15,7 @@ namespace NetworkPortForwarding
     {
         public static string AppFileLogPath { get; set; }
 
-        #region 静态构造
+        #region 文件操作
 
         private static string GetFileAbsolutePath(string fileSubPath, string fileRootPath = "Log")
         {
@@ -86,7 +86,7 @@ namespace NetworkPortForwarding
 
         #endregion
 
-        #region
+        #region 静态构造
         /// <summary>
         /// 静态构造
         /// </summary>
